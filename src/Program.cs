@@ -54,17 +54,17 @@ namespace get_env
             if (args.Length > 1)
             {
                 var target = GetRegistryTarget(args[0]);
-                var ValueOption = GetRegistryValueOptions(args[1]);
+                var valueOption = GetRegistryValueOptions(args[1]);
                 // Only exactly three arguments select a single name. Four or more arguments fall
                 // back to listing every value.
                 var name = args.Length == 3 ? args[2] : null;
                 if (name is null)
                 {
-                    PrintEnvironmentNamesListWithValue(target, ValueOption);
+                    PrintEnvironmentNamesListWithValue(target, valueOption);
                 }
                 else
                 {
-                    PrintEnvironmentNameValue(name, target, ValueOption);
+                    PrintEnvironmentNameValue(name, target, valueOption);
                 }
 
                 target?.Close();
