@@ -68,8 +68,6 @@ namespace get_env
                 }
 
                 target?.Close();
-                target = null;
-                name = null;
             }
             else
             {
